@@ -1,0 +1,13 @@
+using UnityEngine;
+using Ixberex;
+
+namespace SydaTia.Game
+{
+    public class GoldFlyEdge : MonoBehaviour
+    {
+        private void OnTriggerEnter2D(Collider2D collision)
+        {
+            GameObject go = collision.gameObject;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+[RequireComponent(typeof(Camera))]
+public class PostEffectBase : MonoBehaviour
+{
+    public Shader shader;
+
+    private Material _material;
+
+    /// <summary>
+    /// Built lazily on first access. Stays null while the shader is missing or unsupported, so
+    /// callers must check null, and creation is retried on each access.
+    /// </summary>
+    public Material _Material
+    {
+        get
+        {
+            if (_material == null)
+            {
+                _material = GenerateMaterial(shader);
+            }
+            return _material;
+        }
+    }
+
+    protected Material GenerateMaterial(Shader shader)
+    {
+        if (shader == null)
+        {
+            return null;
+        }
+        if (!shader.isSupported)
+        {
+            return null;
+        }
+
+        Material m_Result = new Material(shader);
+        // Keeps the runtime material out of saved scenes, since this also runs in edit mode.
+        m_Result.hideFlags = HideFlags.DontSave;
+
+        if (m_Result)
+        {
+            return m_Result;
+        }
+
+        return null;
+    }
+}
