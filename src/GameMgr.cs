@@ -34,7 +34,8 @@ namespace SydaTia.Game
 
         private void Update()
         {
-            // By index: a module may add modules while ticking; one that throws does not stop the others.
+            // By index: a module may add modules while ticking. One that throws does not stop the
+            // others.
             for (int i = 0; i < m_Modules.Count; i++)
             {
                 try

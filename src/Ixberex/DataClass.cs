@@ -218,11 +218,12 @@ namespace Ixberex
             List<MemberInfo> fields = new List<MemberInfo>();
             for (Type type = objectType; type != null && type != typeof(object); type = type.BaseType)
             {
-                BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic
+                    | BindingFlags.DeclaredOnly;
                 foreach (FieldInfo field in type.GetFields(flags))
                 {
-                    if (!field.IsNotSerialized && (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
-                        && IsSavedType(field.FieldType))
+                    bool isSerialized = field.IsPublic || field.IsDefined(typeof(SerializeField), true);
+                    if (!field.IsNotSerialized && isSerialized && IsSavedType(field.FieldType))
                     {
                         fields.Add(field);
                     }
@@ -231,9 +232,10 @@ namespace Ixberex
             return fields;
         }
 
-        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        protected override JsonProperty CreateProperty(MemberInfo member,
+            MemberSerialization serialization)
         {
-            JsonProperty property = base.CreateProperty(member, memberSerialization);
+            JsonProperty property = base.CreateProperty(member, serialization);
             property.Readable = true;
             property.Writable = true;
             return property;

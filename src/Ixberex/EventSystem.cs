@@ -11,7 +11,8 @@ namespace Ixberex
     /// </summary>
     public class EventSystem : TSingleton<EventSystem>
     {
-        private readonly Dictionary<int, List<OnEvent>> m_Handlers = new Dictionary<int, List<OnEvent>>();
+        private readonly Dictionary<int, List<OnEvent>> m_Handlers =
+            new Dictionary<int, List<OnEvent>>();
 
         /// <summary>
         /// False when the handler is already registered for the key.

@@ -105,7 +105,8 @@ namespace Ixberex
     /// The application's root singleton: when first reached it configures libraries, the app
     /// environment, then starts the game.
     /// </summary>
-    public abstract class AbstractApplicationMgr<T> : TMonoSingleton<T> where T : AbstractApplicationMgr<T>
+    public abstract class AbstractApplicationMgr<T> : TMonoSingleton<T>
+        where T : AbstractApplicationMgr<T>
     {
         public override void OnSingletonInit()
         {

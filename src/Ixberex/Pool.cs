@@ -97,13 +97,15 @@ namespace Ixberex
     [TMonoSingleton("[App]/GameObjectPoolMgr")]
     public class GameObjectPoolMgr : TMonoSingleton<GameObjectPoolMgr>
     {
-        private readonly Dictionary<string, GameObjectPool> m_Pools = new Dictionary<string, GameObjectPool>();
+        private readonly Dictionary<string, GameObjectPool> m_Pools =
+            new Dictionary<string, GameObjectPool>();
 
         /// <summary>
         /// A pool of prefab copies, with initCount copies made at once; the same name gives the
         /// pool made first.
         /// </summary>
-        public GameObjectPool CreatePool(string poolName, GameObject prefab, int maxCacheCount, int initCount)
+        public GameObjectPool CreatePool(string poolName, GameObject prefab, int maxCacheCount,
+            int initCount)
         {
             GameObjectPool pool;
             if (!m_Pools.TryGetValue(poolName, out pool))

@@ -58,8 +58,8 @@ namespace Ixberex
             res.refCount++;
             if (res.asset == null)
             {
-                string path = name.StartsWith(RESOURCES_PREFIX) ? name.Substring(RESOURCES_PREFIX.Length) : name;
-                res.asset = Resources.Load(path);
+                bool prefixed = name.StartsWith(RESOURCES_PREFIX);
+                res.asset = Resources.Load(prefixed ? name.Substring(RESOURCES_PREFIX.Length) : name);
                 if (res.asset == null)
                 {
                     Log.w("Res not found: " + name);

@@ -36,7 +36,8 @@ namespace Ixberex
 
         public DataStreamReader(byte[] data)
         {
-            string text = data == null ? string.Empty : Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
+            string text = data == null ? string.Empty : Encoding.UTF8.GetString(data);
+            text = text.TrimStart('\uFEFF');
             foreach (string line in text.Split('\n'))
             {
                 string row = line.TrimEnd('\r');
@@ -61,7 +62,8 @@ namespace Ixberex
         }
 
         /// <summary>
-        /// Field index of each file column by its header name, -1 for a column the reader does not know.
+        /// Field index of each file column by its header name, -1 for a column the caller does not
+        /// know.
         /// </summary>
         public int[] GetFieldIndex(Dictionary<string, int> heads)
         {
@@ -107,7 +109,8 @@ namespace Ixberex
         {
             string cell = ReadString().Trim();
             int value = 0;
-            if (cell.Length > 0 && !int.TryParse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
+            if (cell.Length > 0
+                && !int.TryParse(cell, NumberStyles.Integer, CultureInfo.InvariantCulture, out value))
             {
                 Log.e("Table cell is not an int: " + cell);
             }
@@ -118,7 +121,8 @@ namespace Ixberex
         {
             string cell = ReadString().Trim();
             float value = 0;
-            if (cell.Length > 0 && !float.TryParse(cell, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+            if (cell.Length > 0
+                && !float.TryParse(cell, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
             {
                 Log.e("Table cell is not a number: " + cell);
             }

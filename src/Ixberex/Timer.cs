@@ -80,6 +80,13 @@ namespace Ixberex
                 {
                     m_Items.Remove(item);
                 }
+                // A method of a destroyed component is not called.
+                UnityEngine.Object target = item.callback.Target as UnityEngine.Object;
+                if (!ReferenceEquals(target, null) && target == null)
+                {
+                    m_Items.Remove(item);
+                    continue;
+                }
                 try
                 {
                     item.callback(item.count);
