@@ -24,7 +24,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         [SerializeField]
-        private Rect m_Rect;
+        private Rect m_Rect = new Rect(0f, 0f, 0f, 0f);
 
         internal Sprite()
         {

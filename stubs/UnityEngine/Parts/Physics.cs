@@ -34,8 +34,6 @@ namespace UnityEngine
         [SerializeField]
         private float m_Mass = 1f;
         [SerializeField]
-        private float m_Drag;
-        [SerializeField]
         private float m_AngularDrag = 0.05f;
         [SerializeField]
         private bool m_UseGravity = true;
@@ -108,7 +106,7 @@ namespace UnityEngine
             }
         }
 
-        // One physics step: forces and gravity change the velocity, drag slows it, constraints cut the
+        // One physics step: forces and gravity change the velocity, angular drag slows the spin, constraints cut the
         // frozen axes, then the transform moves and turns.
         protected internal override void EngineFixedUpdate()
         {
@@ -125,7 +123,7 @@ namespace UnityEngine
             {
                 acceleration += Physics.gravity;
             }
-            m_Velocity = (m_Velocity + acceleration * dt + change) * Mathf.Clamp01(1f - m_Drag * dt);
+            m_Velocity += acceleration * dt + change;
             m_Velocity = Cut(m_Velocity, RigidbodyConstraints.FreezePositionX);
             m_AngularVelocity = Cut(m_AngularVelocity * Mathf.Clamp01(1f - m_AngularDrag * dt), RigidbodyConstraints.FreezeRotationX);
             if (m_AngularVelocity.magnitude > MaxAngularVelocity)

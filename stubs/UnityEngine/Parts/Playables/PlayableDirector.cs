@@ -18,7 +18,7 @@ namespace UnityEngine.Playables
     {
         // The timeline's length in seconds (Unity reads it from the timeline asset).
         [SerializeField]
-        private double m_Duration;
+        private double m_Duration = 0;
         [SerializeField]
         private DirectorWrapMode m_WrapMode = DirectorWrapMode.Hold;
         [SerializeField]
