@@ -16,7 +16,7 @@ namespace SydaTia.Game
             m_ImgCard.sprite = panel.FindSprite(tdCard.icon, true);
             // N0 adds group separators and drops decimals, e.g. 12500 → "12,500" under an English
             // culture.
-            m_TxtCost.text = string.Format("{0:N0}", tdCard.needTikcets);
+            m_TxtCost.text = string.Format("{0:N0}", int.Parse(tdCard.needTikcets));
         }
     }
 }
