@@ -17,7 +17,7 @@ namespace SydaTia.Game
                 CancelTimer();
             }
             // After m_DelayTime the object is handed back to the pool instead of destroyed.
-            TMonoSingleton<Timer>.S.Post2Scale(OnTimerTick, m_DelayTime);
+            m_Timer = TMonoSingleton<Timer>.S.Post2Scale(OnTimerTick, m_DelayTime);
         }
 
         private void OnTimerTick(int tick)
