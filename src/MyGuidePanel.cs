@@ -51,10 +51,14 @@ namespace SydaTia.Game
                 m_GudePlace = LoadMyguide();
                 m_Playable = m_GudePlace.GetComponentInChildren<PlayableDirector>();
                 m_TimelineControll = m_GudePlace.GetComponent<TimelineControll>();
-                // Freezes play after a delay of 1, so the opening part runs before any prompt.
+                // Freezes play after a delay of 1, so the opening part runs before any prompt,
+                // unless a back button has left the guide by then.
                 TMonoSingleton<Timer>.S.Post2Really((i) =>
                 {
-                    Time.timeScale = 0;
+                    if (isguide)
+                    {
+                        Time.timeScale = 0;
+                    }
                 }, 1f);
 
             }
@@ -75,7 +79,10 @@ namespace SydaTia.Game
             {
                 TMonoSingleton<Timer>.S.Post2Really((i) =>
                 {
-                    Time.timeScale = 0;
+                    if (isguide)
+                    {
+                        Time.timeScale = 0;
+                    }
                 }, 1f);
                 // Reopening resets the step flag and restarts the timeline at time 0.
                 isguide = true;
@@ -85,6 +92,8 @@ namespace SydaTia.Game
             m_TipsText.gameObject.SetActive(true);
             m_GudePlace.SetActive(true);
             m_HandImg.gameObject.SetActive(false);
+            // A prompt left showing by a back button would otherwise show before the first step.
+            m_TipsImg.gameObject.SetActive(false);
 
         }
         // Update is called once per frame

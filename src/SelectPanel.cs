@@ -392,9 +392,9 @@ namespace SydaTia.Game
         public void SwitchSecenOut(int index)
         {
             // An ID of the form group*10 + slot is split here. For example, 23 gives page 1,
-            // meaning group 2, and level 2.
+            // meaning group 2, and level 3.
             m_CurrentSceneIndex = index / 10 - 1;  //这是取得Ten
-            int temptime = index % 10 - 1;  //这是取得数字
+            int temptime = index % 10;  //这是取得数字
 
             TMonoSingleton<LevelControl>.S.ChooseLevel(m_CurrentSceneIndex + 1, temptime);
 
