@@ -257,6 +257,11 @@ namespace SydaTia.Game
 
         public bool GetNextLevelLock(int id)
         {
+            // The last level has no next level, so there is nothing left to unlock.
+            if (!m_LevelMap.Keys.Any(key => key > id))
+            {
+                return true;
+            }
             int level = id + 1;
 
             while (!m_LevelMap.ContainsKey(level))

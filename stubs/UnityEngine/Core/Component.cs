@@ -88,6 +88,11 @@ namespace UnityEngine
         {
         }
 
+        /// <summary>Engine components: called each time the component goes live (enabled on an active object).</summary>
+        protected internal virtual void EngineEnable()
+        {
+        }
+
         internal virtual bool IsEnabled
         {
             get { return true; }
@@ -116,6 +121,10 @@ namespace UnityEngine
             if (live != m_Live)
             {
                 m_Live = live;
+                if (live)
+                {
+                    Call(EngineEnable);
+                }
                 Send(live ? "OnEnable" : "OnDisable", null);
             }
         }

@@ -146,6 +146,13 @@ namespace UnityEngine
             return m_State.length > 0f ? m_StateTime / m_State.length : 1f;
         }
 
+        // Unity's default (keepAnimatorStateOnDisable off): enabled again, it starts over from the default
+        // state with its parameters at their defaults.
+        protected internal override void EngineEnable()
+        {
+            m_Values = null;
+        }
+
         // A new controller starts in its default state with its parameters at their defaults.
         private void Bind()
         {
