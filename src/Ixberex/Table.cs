@@ -117,18 +117,6 @@ namespace Ixberex
             return value;
         }
 
-        public float ReadFloat()
-        {
-            string cell = ReadString().Trim();
-            float value = 0;
-            if (cell.Length > 0
-                && !float.TryParse(cell, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
-            {
-                Log.e("Table cell is not a number: " + cell);
-            }
-            return value;
-        }
-
         /// <summary>
         /// "1" or "true" (any case) is true.
         /// </summary>

@@ -44,38 +44,22 @@ namespace UnityEngine
     /// <summary>Kept as JSON in PlayerPrefs.json under Application.persistentDataPath, written on each change.</summary>
     public static class PlayerPrefs
     {
-        private static Dictionary<string, object> s_Values;
+        private static Dictionary<string, int> s_Values;
 
         private static string FilePath
         {
             get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); }
         }
 
-        private static Dictionary<string, object> Values
+        private static Dictionary<string, int> Values
         {
             get
             {
                 if (s_Values == null)
                 {
-                    s_Values = new Dictionary<string, object>();
-                    if (File.Exists(FilePath))
-                    {
-                        using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(FilePath)))
-                        {
-                            foreach (JsonProperty p in doc.RootElement.GetProperty("ints").EnumerateObject())
-                            {
-                                s_Values[p.Name] = p.Value.GetInt32();
-                            }
-                            foreach (JsonProperty p in doc.RootElement.GetProperty("floats").EnumerateObject())
-                            {
-                                s_Values[p.Name] = p.Value.GetSingle();
-                            }
-                            foreach (JsonProperty p in doc.RootElement.GetProperty("strings").EnumerateObject())
-                            {
-                                s_Values[p.Name] = p.Value.GetString();
-                            }
-                        }
-                    }
+                    s_Values = File.Exists(FilePath)
+                        ? JsonSerializer.Deserialize<Dictionary<string, int>>(File.ReadAllText(FilePath))
+                        : new Dictionary<string, int>();
                 }
                 return s_Values;
             }
@@ -88,55 +72,18 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0)
         {
-            return Values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return Values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            return Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
+            return Values.TryGetValue(key, out int v) ? v : defaultValue;
         }
 
         public static void SetInt(string key, int value)
         {
-            Set(key, value);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
-        public static void SetString(string key, string value)
-        {
-            Set(key, value);
+            Values[key] = value;
+            Save();
         }
 
         public static bool HasKey(string key)
         {
             return Values.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Values.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
-        private static void Set(string key, object value)
-        {
-            Values[key] = value;
-            Save();
         }
 
         public static void Save()
@@ -145,18 +92,8 @@ namespace UnityEngine
             {
                 return;
             }
-            Dictionary<string, Dictionary<string, object>> file = new Dictionary<string, Dictionary<string, object>>
-            {
-                { "ints", new Dictionary<string, object>() },
-                { "floats", new Dictionary<string, object>() },
-                { "strings", new Dictionary<string, object>() }
-            };
-            foreach (KeyValuePair<string, object> p in s_Values)
-            {
-                file[p.Value is int ? "ints" : p.Value is float ? "floats" : "strings"][p.Key] = p.Value;
-            }
             Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonSerializer.Serialize(file, new JsonSerializerOptions { WriteIndented = true }));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(s_Values));
         }
     }
 

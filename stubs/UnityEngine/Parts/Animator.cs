@@ -18,12 +18,6 @@ namespace UnityEngine
         public int shortNameHash { get { return m_State == null ? 0 : Animator.StringToHash(m_State.name); } }
         public float normalizedTime { get { return m_NormalizedTime; } }
         public float length { get { return m_State == null ? 0f : m_State.length; } }
-
-        // A short name or a "Base Layer." path.
-        public bool IsName(string name)
-        {
-            return m_State != null && (name == m_State.name || name == "Base Layer." + m_State.name);
-        }
     }
 
     public class Animator : Behaviour
@@ -68,7 +62,6 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { SetValue(StringToHash(name), value); }
-        public bool GetBool(string name) { return GetValue(StringToHash(name)); }
         public void SetTrigger(string name) { SetValue(StringToHash(name), true); }
 
         private void SetValue(int id, bool value)

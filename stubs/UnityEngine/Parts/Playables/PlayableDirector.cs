@@ -49,16 +49,6 @@ namespace UnityEngine.Playables
             m_State = PlayState.Playing;
         }
 
-        public void Pause()
-        {
-            m_State = PlayState.Paused;
-        }
-
-        public void Resume()
-        {
-            m_State = PlayState.Playing;
-        }
-
         // Back to the start, as in Unity.
         public void Stop()
         {
