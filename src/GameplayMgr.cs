@@ -19,6 +19,8 @@ namespace SydaTia.Game
             TMonoSingleton<WheelMgr>.S.InitWheelIds();
             DataClassHandler<PlayerInfo>.data.wheelData.CheckWheelChance();
             TMonoSingleton<SoundControl>.S.InitMgr();
+            // The initial terrain shows level 1; levels are 1-based.
+            TMonoSingleton<LevelControl>.S.m_CurrentLevelIndex = 1;
             TMonoSingleton<LevelControl>.S.InitMgr();
 
             TMonoSingleton<UIMgr>.S.OpenPanel(UIID.StartPanel);

@@ -9,6 +9,7 @@ namespace SydaTia.Tests
         {
             Boot game = new Boot();
             Assert.Contains("ExecuteNode:LoginNode", game.lastScreen);
+            Assert.DoesNotContain("[E]", game.lastScreen);
             Assert.Contains("== StartPanel", game.lastScreen);
             Assert.Contains("[m_PlayButton]", game.lastScreen);
             Assert.Contains("[m_ADButton]", game.lastScreen);
