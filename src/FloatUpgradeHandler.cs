@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 namespace SydaTia.Game
@@ -53,9 +54,9 @@ namespace SydaTia.Game
                 return 1f;
             }
 
-            float PriceA = float.Parse(TDNoteValueTable.GetData(m_Data.valueID).GetPriceAValueGroup()[0]);
-            float PriceB = float.Parse(TDNoteValueTable.GetData(m_Data.valueID).GetPriceBValueGroup()[0]);
-            float PriceC = float.Parse(TDNoteValueTable.GetData(m_Data.valueID).GetPriceCValueGroup()[0]);
+            float PriceA = float.Parse(TDNoteValueTable.GetData(m_Data.valueID).GetPriceAValueGroup()[0], CultureInfo.InvariantCulture);
+            float PriceB = float.Parse(TDNoteValueTable.GetData(m_Data.valueID).GetPriceBValueGroup()[0], CultureInfo.InvariantCulture);
+            float PriceC = float.Parse(TDNoteValueTable.GetData(m_Data.valueID).GetPriceCValueGroup()[0], CultureInfo.InvariantCulture);
             // Only the additive formula and first column are used here; A 0.5, level 3, B 1 and C
             // 0 give 2.5.
             float value = PriceA * level + PriceB + PriceC;

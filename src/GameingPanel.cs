@@ -285,8 +285,7 @@ namespace SydaTia.Game
             m_rotateFlipCountText.transform.localScale = Vector3.zero;
             m_rotateFlipCountText.transform.localEulerAngles = new Vector3(0, 0, 20f);
             m_rotateFlipCountText.text = "FLIP + " + (i * 100).ToString();
-            m_rotateShowFlipCount = m_rotateFlipCountText.transform.DOScale(Vector3.one, 0.2f);
-            // This field is overwritten here, so only the rotate tween is kept for the next Kill.
+            m_scaleShowFlipCount = m_rotateFlipCountText.transform.DOScale(Vector3.one, 0.2f);
             // The label starts at 20°, spins to 380° (one full turn) and hides 0.4 s after
             // finishing.
             m_rotateShowFlipCount = m_rotateFlipCountText.transform.DOLocalRotate(new Vector3(0, 0, 380f), 0.5f, RotateMode.FastBeyond360).OnComplete(() =>
@@ -302,9 +301,11 @@ namespace SydaTia.Game
             m_multipleCountSequence = DOTween.Sequence();
             float multiple = TMonoSingleton<LevelControl>.S.ReturnPlayerMultiple();
 
-            // A x1 multiplier shows nothing. The sequence is already created and remains empty.
+            // A x1 multiplier shows nothing, and a label left by an earlier one is hidden. The
+            // sequence is already created and remains empty.
             if (multiple == 1)
             {
+                m_multipleCount.gameObject.SetActive(false);
                 return;
             }
             m_multipleCount.gameObject.SetActive(true);

@@ -18,6 +18,7 @@ namespace SydaTia.Game
         TimelineControll m_TimelineControll;
         bool m_isTapDown = false;
         bool m_isTapUp = false;
+        int m_FreezeTimer = -1;
 
         protected override void OnUIInit()
         {
@@ -31,7 +32,7 @@ namespace SydaTia.Game
                 m_TimelineControll = m_GudePlace.GetComponent<TimelineControll>();
                 // Freezes game time after a 0.5 delay, so the guide plays briefly before waiting
                 // for a press.
-                TMonoSingleton<Timer>.S.Post2Really((i) =>
+                m_FreezeTimer = TMonoSingleton<Timer>.S.Post2Really((i) =>
                 {
                     Time.timeScale = 0;
                 }, 0.5f);
@@ -44,7 +45,7 @@ namespace SydaTia.Game
         {
             if (m_TimelineControll != null)
             {
-                TMonoSingleton<Timer>.S.Post2Really((i) =>
+                m_FreezeTimer = TMonoSingleton<Timer>.S.Post2Really((i) =>
                 {
                     Time.timeScale = 0;
                 }, 0.5f);
@@ -125,6 +126,7 @@ namespace SydaTia.Game
             }
 
             GameObject levelGuideObj = Object.Instantiate(tOriginal);
+            tLoader.Recycle2Cache();
 
             return levelGuideObj;
         }
@@ -133,7 +135,9 @@ namespace SydaTia.Game
             
             UIMgr.S.OpenPanel(UIID.SelectPanel);
             
-            // The guide may have left time frozen, so it is restored before the panel closes.
+            // The guide may have left time frozen, so it is restored before the panel closes, and
+            // a freeze still waiting to run is cancelled.
+            TMonoSingleton<Timer>.S.Cancel(m_FreezeTimer);
             Time.timeScale = 1;
             CloseSelfPanel();
             

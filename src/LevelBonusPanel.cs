@@ -50,9 +50,13 @@ namespace SydaTia.Game
             m_TxtReward.text = string.Format("+{0} Time", m_RewardNum);
             if (!GameExtensions.IsRewardReady("Reward0"))
             {
-                // Hidden when no rewarded video is ready. It is never re-shown here, so it stays
-                // hidden on later opens of this instance.
+                // Hidden when no rewarded video is ready, and shown again on a later open when one
+                // is.
                 m_BtnDouble.gameObject.SetActive(false);
+            }
+            else
+            {
+                m_BtnDouble.gameObject.SetActive(true);
             }
         }
 

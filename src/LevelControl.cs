@@ -213,6 +213,7 @@ namespace SydaTia.Game
             }
 
             GameObject gameObject = UObject.Instantiate(go) as GameObject;
+            loader.Recycle2Cache();
             m_currentTerrain = gameObject;
             return gameObject;
         }

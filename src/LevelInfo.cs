@@ -102,6 +102,8 @@ namespace SydaTia.Game
         public void SetEatGem()
         {
             m_IsEatGem = true;
+
+            SetDataDirty();
         }
         public bool GetIsEatGem()
         {
@@ -282,6 +284,7 @@ namespace SydaTia.Game
             {
                 m_StarsCount = 3;
             }
+            SetDataDirty();
             UnlockNextlevel();
         }
 

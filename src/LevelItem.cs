@@ -80,12 +80,7 @@ namespace SydaTia.Game
 			m_Specialshinning.gameObject.SetActive(false);
 
 
-			// The special flag is only ever set to true here, so reusing an item for a normal
-			// level keeps it special.
-			if (isspecial)
-			{
-				m_isspeciallevel = isspecial;
-			}
+			m_isspeciallevel = isspecial;
 
 
 			InitUI();

@@ -229,6 +229,7 @@ namespace SydaTia.Game
             }
 
             GameObject levelGuideObj = Object.Instantiate(tOriginal);
+            tLoader.Recycle2Cache();
 
             return levelGuideObj;
         }

@@ -80,7 +80,7 @@ namespace SydaTia.Game
 
             if (AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {
-                m_AddDimondADbtn.gameObject.SetActive(false);
+                m_AddDimondADbtn.gameObject.SetActive(true);
             }
             else
             {

@@ -229,7 +229,11 @@ namespace SydaTia.Game
         public void UnLockNextLevel(int id)
         {
             // Skips ids missing from the map and then skips multiples of 10, e.g. 19 goes to 21.
-            // There is no upper bound, so calling this on the last level never ends.
+            // The last level has no next level, so there is nothing to unlock.
+            if (!m_LevelMap.Keys.Any(key => key > id))
+            {
+                return;
+            }
             int level = id + 1;
 
             while (!m_LevelMap.ContainsKey(level))
@@ -279,6 +283,11 @@ namespace SydaTia.Game
 
         public int GetNextLevelID(int id)
         {
+            // The last level has no next level, so it stays on itself.
+            if (!m_LevelMap.Keys.Any(key => key > id))
+            {
+                return id;
+            }
             int level = id + 1;
 
             while (!m_LevelMap.ContainsKey(level))

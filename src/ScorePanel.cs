@@ -120,6 +120,9 @@ namespace SydaTia.Game
 
 		protected override void OnClose()
 		{
+			// Leaving the panel drops an automatic advance still queued after an add-star-and-skip
+			// ad.
+			TMonoSingleton<Ixberex.Timer>.S.Cancel(timer);
 			m_HIDEBtn.gameObject.SetActive(false);
 		}
 
@@ -370,10 +373,10 @@ namespace SydaTia.Game
 			}
 			else if (Score <= m_showTDlist.star2)
 			{
-				// Between star1 and star2 the fill is the score over star3, halved. Example: star2
-				// = 200, star3 = 300 and score 180 gives 180/300*0.5 = 0.3, so the second star,
-				// which needs 0.5, only lights when the score reaches star3.
-				fill = Score * 1.0f / m_showTDlist.star3 * 0.5f;
+				// Between star1 and star2 the fill is the score over star2, halved, so the second
+				// star, which needs 0.5, lights at star2. Example: star2 = 200 and score 180 gives
+				// 180/200*0.5 = 0.45.
+				fill = Score * 1.0f / m_showTDlist.star2 * 0.5f;
 			}
 			else
 			{

@@ -129,6 +129,7 @@ namespace SydaTia.Game
             // it is.
             if (!DataClassHandler<PlayerInfo>.data.Getm_LevelMap()[11].GetIsUnlock())
             {
+                m_GuideButton.transform.DOKill(false);
                 m_GuideButton.transform.localScale = Vector3.one * 1.2f;
                 m_GuideButton.transform.DOScale(1.5f, 0.5f).SetLoops(-1, LoopType.Yoyo);
             }

@@ -81,11 +81,11 @@ namespace SydaTia.Game
                     SetTarget(m_Target);
                     if (m_Target && m_CoinRain && m_CoinRain.isPlaying)
                     {
-                        m_arrCount = m_CoinRain.GetParticles(m_ArrPar);
-                        // The 3-second position tweens are set up only once per Play, because
-                        // m_IsLerp is cleared right after.
+                        // The buffer is filled and the 3-second position tweens are set up only
+                        // once per Play, because m_IsLerp is cleared right after.
                         if (m_IsLerp)
                         {
+                            m_arrCount = m_CoinRain.GetParticles(m_ArrPar);
                             for (int i = 0; i < m_arrCount; i++)
                             {
                                 int index = i;
@@ -95,8 +95,8 @@ namespace SydaTia.Game
                             }
                             m_IsLerp = false;
                         }
-                        // Writes the particle buffer back every frame so that values changed in
-                        // the array take effect.
+                        // Writes the particle buffer back every frame so that the tweened
+                        // positions take effect.
                         m_CoinRain.SetParticles(m_ArrPar, m_arrCount);
                     }
                 }

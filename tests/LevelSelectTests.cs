@@ -83,6 +83,7 @@ namespace SydaTia.Tests
             Assert.Contains("m_FinalTips/m_StarsNumberTxt: 2/15", screen);
             Assert.Contains("m_FinalTips/m_DiamondNumberTxt: 0/5", screen);
             Assert.DoesNotContain("m_NormalTips", screen);
+            Assert.Contains("m_FinalTips/m_DiamondNumberTxt: 1/5", game.Run("click m_AddDimondADbtn"));
             screen = game.Run("click m_GoToLastLevelBtn");
             Assert.Contains("m_Title: FOREST HOUSE : 2", screen);
             Assert.DoesNotContain("== SelectPanel", screen);

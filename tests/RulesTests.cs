@@ -1,4 +1,5 @@
 using System.Text;
+using System.Threading.Tasks;
 using Ixberex;
 using SydaTia.Game;
 using UnityEngine;
@@ -40,7 +41,7 @@ namespace SydaTia.Tests
         }
 
         [Fact]
-        public void NextAndLastLevelIdsSkipTheTensAndTheSpecialSlot()
+        public async Task NextAndLastLevelIdsSkipTheTensAndTheSpecialSlot()
         {
             Boot game = new Boot();
             PlayerInfo data = DataClassHandler<PlayerInfo>.data;
@@ -53,6 +54,15 @@ namespace SydaTia.Tests
             data.UnLockNextLevel(17);
             Assert.True(data.GetLevelInfoByID(21).GetIsUnlock());
             Assert.False(data.GetLevelInfoByID(20).GetIsUnlock());
+
+            // The last level has no next level: nothing is unlocked and next stays on it.
+            Task<int> next = Task.Run(() =>
+            {
+                data.UnLockNextLevel(67);
+                return data.GetNextLevelID(67);
+            });
+            Assert.Same(next, await Task.WhenAny(next, Task.Delay(5000)));
+            Assert.Equal(67, await next);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
+using Ixberex;
+using SydaTia.Game;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +56,16 @@ namespace SydaTia.Tests
             screen = game.Run("click Level1/LevelItem(Clone)/m_LevelSelectButton");
             Assert.Contains("m_StarsObj/m_BestScore: Best Record: 608", screen);
             Assert.Contains(tickets, game.Run("click m_WheelButton"));
+        }
+
+        [Fact]
+        public void AStarFromAnAdIsSavedByTheTimedSave()
+        {
+            Boot game = PlayTests.PlayLevelElevenAfterTheGuide();
+            game.Run("press", "release", "wait 1", "contact LeftFoot Ground", "wait 5", "click m_ADDStarsButton", "wait 3");
+            // The app is killed, not quit, so only the timed save has run.
+            new Boot(Application.persistentDataPath);
+            Assert.Equal(3, DataClassHandler<PlayerInfo>.data.GetLevelInfoByID(11).m_StarsCount);
         }
 
         [Fact]

@@ -91,6 +91,10 @@ namespace SydaTia.Tests
             Assert.Contains("> ad shown: ShopReward (SkipLevel)", screen);
             Assert.Contains("m_Title: FOREST HOUSE : 3", screen);
             Assert.True(DataClassHandler<PlayerInfo>.data.GetLevelInfoByID(13).GetIsUnlock());
+
+            // Home right after add-star-and-skip: the queued move to the next level is dropped.
+            game.Run("press", "release", "contact LeftFoot Ground", "wait 5", "click m_ADDStarsAndSkipButton", "click m_BackToHomeBtn");
+            Assert.DoesNotContain("== GameingPanel", game.Run("wait 3"));
         }
 
         [Fact]
@@ -160,8 +164,8 @@ namespace SydaTia.Tests
             (int score, float fill, bool[] lit, bool record)[] cases =
             {
                 (50, 0.0675f, new[] { false, false, false }, true),
-                (250, 0.3125f, new[] { true, false, false }, true),
-                (200, 0.25f, new[] { true, false, false }, false),
+                (250, 0.5f, new[] { true, true, false }, true),
+                (200, 0.4f, new[] { true, false, false }, false),
                 (320, 0.8f, new[] { true, true, false }, true),
                 (900, 1f, new[] { true, true, true }, true),
             };

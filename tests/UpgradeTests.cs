@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using SydaTia.Game;
 using Xunit;
 
@@ -44,12 +45,15 @@ namespace SydaTia.Tests
             jump.AddItemLevel(30);
             Assert.Equal("3228", jump.GetPrice().ToString());
 
-            // Float values start from the shifted level floored at 1.
+            // Float values start from the shifted level floored at 1, read alike under any locale.
             FloatUpgradeHandler spin = (FloatUpgradeHandler)main.GetHandlerByKey("SpinSpeed");
             Assert.Equal(1.5f, spin.effectValue);
             Assert.Equal("0", spin.GetUpgradeEffect());
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             spin.ProcessClickAction();
             spin.ProcessClickAction();
+            CultureInfo.CurrentCulture = culture;
             Assert.Equal(2f, spin.effectValue);
 
             // The grinder (id 0) adds up to 50, multiplies up to 100, then grows by powers.
