@@ -30,14 +30,14 @@ namespace SydaTia.Game
             // Contacts with the Liam tag are ignored.
             if (collision.transform.tag != "Liam")
             {
-                string str1 = this.transform.gameObject.name;
-                string str2 = collision.transform.gameObject.name;
+                string selfName = this.transform.gameObject.name;
+                string otherName = collision.transform.gameObject.name;
                 // Hitting a die-tagged object always reports a failed landing, even for a foot
                 // part.
                 if (collision.transform.tag == "die")
                 {
 
-                    TMonoSingleton<LevelControl>.S.IsLand(false, str1 + "<<<<zhuangdaole>>>" + str2);
+                    TMonoSingleton<LevelControl>.S.IsLand(false, selfName + "<<<<zhuangdaole>>>" + otherName);
                 }else if(collision.transform.tag == "Bounce"){
                     return;
                 }
@@ -51,7 +51,7 @@ namespace SydaTia.Game
                 {
                     // Any other surface counts as a landing only when this part is marked as a
                     // foot.
-                    TMonoSingleton<LevelControl>.S.IsLand(m_isFoot, str1 + "<<<<zhuangdaole>>>" + str2);
+                    TMonoSingleton<LevelControl>.S.IsLand(m_isFoot, selfName + "<<<<zhuangdaole>>>" + otherName);
                 }
             }
         }

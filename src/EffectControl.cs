@@ -31,9 +31,9 @@ namespace SydaTia.Game
 
         public void PlayExplosionParticle(Vector3 position, int state, Color color)
         {
-            GradientColorKey[] colorEmpty = new GradientColorKey[2];
-            colorEmpty[0] = new GradientColorKey(Color.white, 0f);
-            colorEmpty[1] = new GradientColorKey(color, 1.0f);
+            GradientColorKey[] colorKeys = new GradientColorKey[2];
+            colorKeys[0] = new GradientColorKey(Color.white, 0f);
+            colorKeys[1] = new GradientColorKey(color, 1.0f);
             GradientAlphaKey[] alpha = new GradientAlphaKey[2];
             alpha[0] = new GradientAlphaKey(1.0f, 0.0f);
             alpha[1] = new GradientAlphaKey(1.0f, 1.0f);
@@ -43,11 +43,10 @@ namespace SydaTia.Game
             // white to the given color and the fifth starts in that color.
             for (int i = 0; i < 4; i++)
             {
-                string name = particles[i].transform.name;
                 var colorOverLifetime = particles[i].colorOverLifetime;
                 colorOverLifetime.enabled = true;
                 Gradient grad = new Gradient();
-                grad.SetKeys(colorEmpty, alpha);
+                grad.SetKeys(colorKeys, alpha);
                 colorOverLifetime.color = grad;
             }
 
@@ -72,12 +71,12 @@ namespace SydaTia.Game
         /// Clear comes before Play so a reused pooled object does not show particles left over from
         /// its last use.
         /// </summary>
-        protected void PlayParticleSystem(GameObject p, Vector3 position, Transform root)
+        protected void PlayParticleSystem(GameObject effect, Vector3 position, Transform root)
         {
-            p.transform.SetParent(root);
-            p.transform.position = position;
-            p.SetActive(true);
-            ParticleSystem[] particles = p.GetComponentsInChildren<ParticleSystem>(true);
+            effect.transform.SetParent(root);
+            effect.transform.position = position;
+            effect.SetActive(true);
+            ParticleSystem[] particles = effect.GetComponentsInChildren<ParticleSystem>(true);
             for (int i = 0; i < particles.Length; i++)
             {
                 particles[i].Clear();
@@ -85,7 +84,7 @@ namespace SydaTia.Game
             }
         }
 
-        protected void PlayParticleSystem(GameObject p, Vector3 position, Transform root, int state)
+        protected void PlayParticleSystem(GameObject effect, Vector3 position, Transform root, int state)
         {
         }
 
@@ -93,11 +92,11 @@ namespace SydaTia.Game
         /// Unlike the other overload, this one does not activate the object and finds only active
         /// particle systems.
         /// </summary>
-        protected void PlayParticleSystem(GameObject p, Transform root)
+        protected void PlayParticleSystem(GameObject effect, Transform root)
         {
-            p.transform.SetParent(root);
-            p.transform.position = root.position;
-            var particles = p.GetComponentsInChildren<ParticleSystem>();
+            effect.transform.SetParent(root);
+            effect.transform.position = root.position;
+            var particles = effect.GetComponentsInChildren<ParticleSystem>();
             for (int i = 0; i < particles.Length; i++)
             {
                 particles[i].Clear();

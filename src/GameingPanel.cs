@@ -281,10 +281,10 @@ namespace SydaTia.Game
             m_rotateFlipCountText.gameObject.SetActive(true);
             // param[0] is a flip count shown as a hundred points each. For example, 3 shows "FLIP
             // + 300".
-            int i = (int)param[0];
+            int flipCount = (int)param[0];
             m_rotateFlipCountText.transform.localScale = Vector3.zero;
             m_rotateFlipCountText.transform.localEulerAngles = new Vector3(0, 0, 20f);
-            m_rotateFlipCountText.text = "FLIP + " + (i * 100).ToString();
+            m_rotateFlipCountText.text = "FLIP + " + (flipCount * 100).ToString();
             m_scaleShowFlipCount = m_rotateFlipCountText.transform.DOScale(Vector3.one, 0.2f);
             // The label starts at 20°, spins to 380° (one full turn) and hides 0.4 s after
             // finishing.

@@ -54,7 +54,7 @@ namespace SydaTia.Game
         public bool m_isShieldButton = false;
         private bool m_isAddUpBounceForce = false;
         private float m_multiple = 1;
-        private int m_tempNumber;
+        private int m_currentStateHash;
         private AnimatorStateInfo m_info;
         private float m_rotateTotalAngle;
         private float m_rotateAngleBefore;
@@ -383,17 +383,17 @@ namespace SydaTia.Game
         public void JudgeState()
         {
             m_info = m_Liam.transform.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0); ;
-            m_tempNumber = m_info.shortNameHash;
+            m_currentStateHash = m_info.shortNameHash;
             // Animator states are compared by hashes of their short names, so the strings must
             // match the state names in the controller exactly.
-            if (Animator.StringToHash("Idle") == m_tempNumber)
+            if (Animator.StringToHash("Idle") == m_currentStateHash)
             {
                 if(!m_isSuccess)
                     m_Liam.transform.localPosition = Vector3.zero;
                 m_multiple = 1;
                 m_isSetMultiple = false;
             }
-            else if (Animator.StringToHash("Idle2Hold") == m_tempNumber)
+            else if (Animator.StringToHash("Idle2Hold") == m_currentStateHash)
             {
                 if (m_tapCount == 1 || m_tapCount == 2)
                 {
@@ -417,10 +417,10 @@ namespace SydaTia.Game
                 }
             }
 
-            else if (Animator.StringToHash("Hold_ing") == m_tempNumber)
+            else if (Animator.StringToHash("Hold_ing") == m_currentStateHash)
             {
             }
-            else if (Animator.StringToHash("Hold2Jump") == m_tempNumber)
+            else if (Animator.StringToHash("Hold2Jump") == m_currentStateHash)
             {
                 // The upward force applies for tap counts 1 to 5 only, and only once per attempt
                 // through m_isAddUpForce.
@@ -440,26 +440,26 @@ namespace SydaTia.Game
                     }
                 }
             }
-            else if (Animator.StringToHash("Sky_ing") == m_tempNumber)
+            else if (Animator.StringToHash("Sky_ing") == m_currentStateHash)
             {
                 // Each airborne state sets a fixed spin speed around the character's local right
                 // axis: tucked (Knee) states spin at 6 rad/s and open states at 1 to 2 rad/s. The
                 // negative sign sets the flip direction.
                 UpdateRotate(-1);
             }
-            else if (Animator.StringToHash("Sky2Knee") == m_tempNumber)
+            else if (Animator.StringToHash("Sky2Knee") == m_currentStateHash)
             {
                 UpdateRotate(-6);
             }
-            else if (Animator.StringToHash("Knee2Sky") == m_tempNumber)
+            else if (Animator.StringToHash("Knee2Sky") == m_currentStateHash)
             {
                 UpdateRotate(-2);
             }
-            else if (Animator.StringToHash("Knee_ing") == m_tempNumber)
+            else if (Animator.StringToHash("Knee_ing") == m_currentStateHash)
             {
                 UpdateRotate(-6);
             }
-            else if (Animator.StringToHash("2Sky") == m_tempNumber)
+            else if (Animator.StringToHash("2Sky") == m_currentStateHash)
             {
                 UpdateRotate(-1);
             }
@@ -566,7 +566,7 @@ namespace SydaTia.Game
             m_isBeginCalculateScore = false;
             m_isSetMultiple = false;
             m_isAddUpBounceForce = false;
-            m_tempNumber = 0;
+            m_currentStateHash = 0;
             m_rotateTotalAngle = 0;
             m_rotateAngleBefore = 0;
             m_tempRotateAngle = 0;
@@ -651,8 +651,8 @@ namespace SydaTia.Game
         {
             // Contacts are ignored before the first tap and after the first landing.
             if (m_isLand || m_tapCount == 0) return false;
-            if (Animator.StringToHash("Idle") == m_tempNumber || Animator.StringToHash("Idle2Hold") == m_tempNumber
-                || Animator.StringToHash("Hold_ing") == m_tempNumber || Animator.StringToHash("Hold2Jump") == m_tempNumber)
+            if (Animator.StringToHash("Idle") == m_currentStateHash || Animator.StringToHash("Idle2Hold") == m_currentStateHash
+                || Animator.StringToHash("Hold_ing") == m_currentStateHash || Animator.StringToHash("Hold2Jump") == m_currentStateHash)
             {
                 // During the ground states, a foot contact is ignored and any other body part
                 // touching down counts as death.

@@ -35,13 +35,13 @@ public class PostEffectBase : MonoBehaviour
             return null;
         }
 
-        Material m_Result = new Material(shader);
+        Material material = new Material(shader);
         // Keeps the runtime material out of saved scenes, since this also runs in edit mode.
-        m_Result.hideFlags = HideFlags.DontSave;
+        material.hideFlags = HideFlags.DontSave;
 
-        if (m_Result)
+        if (material)
         {
-            return m_Result;
+            return material;
         }
 
         return null;

@@ -10,7 +10,7 @@ namespace SydaTia.Game
 {
     public class SceneColorControl : MonoBehaviour
     {
-        private AmbientMode m_OrinigRenderMode;
+        private AmbientMode m_OriginAmbientMode;
         private Color m_SkyColor;
         private Color m_EquatorColor;
         private Color m_GroundColor;
@@ -21,7 +21,7 @@ namespace SydaTia.Game
         /// </summary>
         private void Awake()
         {
-            m_OrinigRenderMode = RenderSettings.ambientMode;
+            m_OriginAmbientMode = RenderSettings.ambientMode;
             m_SkyColor = RenderSettings.ambientSkyColor;
             m_EquatorColor = RenderSettings.ambientEquatorColor;
             m_GroundColor = RenderSettings.ambientGroundColor;
@@ -41,7 +41,7 @@ namespace SydaTia.Game
         /// </summary>
         private void OnDisable()
         {
-            RenderSettings.ambientMode = m_OrinigRenderMode;
+            RenderSettings.ambientMode = m_OriginAmbientMode;
             RenderSettings.ambientSkyColor = m_SkyColor;
             RenderSettings.ambientGroundColor = m_GroundColor;
             RenderSettings.ambientEquatorColor = m_EquatorColor;

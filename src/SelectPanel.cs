@@ -395,9 +395,9 @@ namespace SydaTia.Game
             // An ID of the form group*10 + slot is split here. For example, 23 gives page 1,
             // meaning group 2, and level 3.
             m_CurrentSceneIndex = index / 10 - 1;  //这是取得Ten
-            int temptime = index % 10;  //这是取得数字
+            int levelIndex = index % 10;  //这是取得数字
 
-            TMonoSingleton<LevelControl>.S.ChooseLevel(m_CurrentSceneIndex + 1, temptime);
+            TMonoSingleton<LevelControl>.S.ChooseLevel(m_CurrentSceneIndex + 1, levelIndex);
 
             TMonoSingleton<UIMgr>.S.ClosePanelAsUIID<UIID>(UIID.SelectPanel);
         }
@@ -405,35 +405,35 @@ namespace SydaTia.Game
         /// <summary>
         /// Page index 0 to 5 maps to a title. Any other index gives an empty title.
         /// </summary>
-        private string getLevelNamebyID(int level)
+        private string getLevelNamebyID(int pageIndex)
         {
             string levelname = string.Empty;
-            if (level == 0)
+            if (pageIndex == 0)
             {
                 levelname = "FOREST HOUSE";
 
             }
-            if (level == 1)
+            if (pageIndex == 1)
             {
                 levelname = "VOLCANTIC ICELAND";  //火山冰峰
 
             }
-            if (level == 2)
+            if (pageIndex == 2)
             {
                 levelname = "TRAVEL";
 
             }
-            if (level == 3)
+            if (pageIndex == 3)
             {
                 levelname = "ONE PIECE";
 
             }
-            if (level == 4)
+            if (pageIndex == 4)
             {
                 levelname = "HANAMURA";
 
             }
-            if (level == 5)
+            if (pageIndex == 5)
             {
                 levelname = "SNOWCOLD";
 

@@ -12,12 +12,12 @@ namespace SydaTia.Game
         private SelectPanel selectpanel;
         #endregion
         public UIShowControl() { }
-        public void OpenScorePanel(int Score, int Terraincount, int levelcount, bool IsEatGem)
+        public void OpenScorePanel(int Score, int terrainIndex, int levelIndex, bool IsEatGem)
         {
             // Joins the two numbers as digits: terrain 3 and level 12 give id 312. This id keys
             // both the saved level info and the level table.
-            int m_levelcount = int.Parse(Terraincount.ToString() + levelcount.ToString());
-            LevelInfo levelinfo = DataClassHandler<PlayerInfo>.data.GetLevelInfoByID(m_levelcount);
+            int levelId = int.Parse(terrainIndex.ToString() + levelIndex.ToString());
+            LevelInfo levelinfo = DataClassHandler<PlayerInfo>.data.GetLevelInfoByID(levelId);
             // A gem is counted once per level; collecting it again on a finished level adds
             // nothing.
             if (IsEatGem && !levelinfo.GetIsEatGem())
@@ -26,8 +26,7 @@ namespace SydaTia.Game
                 DataClassHandler<PlayerInfo>.data.AddGemCount(1);
             }
             bool isnewrecord = levelinfo.IsNewRecord(Score);
-            TDLevelList TD_levellist = TDLevelListTable.GetData(m_levelcount);
-            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScorePanel, levelinfo, TD_levellist, Score, isnewrecord);
+            TMonoSingleton<UIMgr>.S.OpenPanel(UIID.ScorePanel, levelinfo, TDLevelListTable.GetData(levelId), Score, isnewrecord);
         }
 
         public void OpenSelectPanel()
@@ -36,11 +35,10 @@ namespace SydaTia.Game
             TMonoSingleton<UIMgr>.S.ClosePanelAsUIID(UIID.GameingPanel);
         }
 
-        public TDLevelList GetMyTDLevelList(int Terraincount, int levelcount)
+        public TDLevelList GetMyTDLevelList(int terrainIndex, int levelIndex)
         {
-            int m_levelcount = int.Parse(Terraincount.ToString() + levelcount.ToString());
-            TDLevelList TD_levellist = TDLevelListTable.GetData(m_levelcount);
-            return TD_levellist;
+            int levelId = int.Parse(terrainIndex.ToString() + levelIndex.ToString());
+            return TDLevelListTable.GetData(levelId);
         }
         public void SetIsUnlockFinalLevel(bool isUnlock)
         {
@@ -78,14 +76,13 @@ namespace SydaTia.Game
         {
             // The last digit names the stage and 7 shows as SPECIAL: id 37 gives "name : SPECIAL",
             // id 32 gives "name : 2".
-            string level0 = (id % 10) == 7 ? "SPECIAL" : (id % 10).ToString();
-            m_SelectLevelName = selectpanel.GetLevelNameById(id) + " : " + level0;
+            string levelLabel = (id % 10) == 7 ? "SPECIAL" : (id % 10).ToString();
+            m_SelectLevelName = selectpanel.GetLevelNameById(id) + " : " + levelLabel;
             return m_SelectLevelName;
         }
         public string GetLevelTips(int id)
         {
-            TDLevelList TD_levellist = TDLevelListTable.GetData(id);
-            return TD_levellist.tips;
+            return TDLevelListTable.GetData(id).tips;
         }
     }
 }

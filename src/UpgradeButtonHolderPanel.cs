@@ -44,10 +44,10 @@ namespace SydaTia.Game
         public void PlayParticle(Vector3 pos)
         {
             m_ParticleSystem.transform.position = pos;
-            Vector3 z = m_ParticleSystem.transform.localPosition;
+            Vector3 localPos = m_ParticleSystem.transform.localPosition;
             // Moves the effect to world position pos, then forces local z to -30 so it draws in
             // front of the panel.
-            m_ParticleSystem.transform.localPosition = new Vector3(z.x, z.y, -30);
+            m_ParticleSystem.transform.localPosition = new Vector3(localPos.x, localPos.y, -30);
             var par = m_ParticleSystem.GetComponentsInChildren<ParticleSystem>(true);
             for (int i = 0; i < par.Length; i++)
             {
@@ -149,24 +149,23 @@ namespace SydaTia.Game
         private void SetTarget(RectTransform transform)
         {
 
-            RectTransform textTransform = transform;
-            ParticleSystem.MainModule main1 = m_CoinRain.main;
-            main1.simulationSpace = ParticleSystemSimulationSpace.Custom;
-            main1.customSimulationSpace = transform;
+            ParticleSystem.MainModule main = m_CoinRain.main;
+            main.simulationSpace = ParticleSystemSimulationSpace.Custom;
+            main.customSimulationSpace = transform;
         }
-        private void SetVelocityOverLifeTime(float i)
+        private void SetVelocityOverLifeTime(float zVelocity)
         {
             ParticleSystem.VelocityOverLifetimeModule vel = m_CoinRain.velocityOverLifetime;
 
-            vel.z = new ParticleSystem.MinMaxCurve() { constant = i };
+            vel.z = new ParticleSystem.MinMaxCurve() { constant = zVelocity };
         }
 
 
         private void SetLocal()
         {
-            ParticleSystem.MainModule main1 = m_CoinRain.main;
-            main1.simulationSpace = ParticleSystemSimulationSpace.Local;
-            main1.customSimulationSpace = transform;
+            ParticleSystem.MainModule main = m_CoinRain.main;
+            main.simulationSpace = ParticleSystemSimulationSpace.Local;
+            main.customSimulationSpace = transform;
         }
     }
 }

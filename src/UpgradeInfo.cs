@@ -164,7 +164,7 @@ namespace SydaTia.Game
             m_Price = 1;
 
 
-            BigInteger price4_5 = 1;
+            BigInteger divideValue = 1;
 
             if(GetItemLevel() > 50)
             {
@@ -179,10 +179,10 @@ namespace SydaTia.Game
                 for (int i = 0; i < int.Parse(TDNoteValueTable.GetData(m_Data.priceValueID).GetPriceBValueGroup()[2]) + GetItemLevel(); i++)
                 {
                     
-                    price4_5 *= 10;
+                    divideValue *= 10;
                 }
 
-                m_Price = m_Price * NumberC / price4_5;
+                m_Price = m_Price * NumberC / divideValue;
             }
             else if(GetItemLevel() > 20)
             {
