@@ -28,7 +28,6 @@ namespace SydaTia.Game
 			// The star count is derived from the stored best score, so the lit stars always match
 			// the record shown above.
 			int starcount = info.SetStarsAndReturn( info.GetScore());
-			int archivescore = info.GetScore();
 			for (int i = 0; i < m_StarsImgs.Length; i++)
 			{
 				if (i < starcount)

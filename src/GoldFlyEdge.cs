@@ -7,7 +7,6 @@ namespace SydaTia.Game
     {
         private void OnTriggerEnter2D(Collider2D collision)
         {
-            GameObject go = collision.gameObject;
         }
     }
 }

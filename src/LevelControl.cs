@@ -179,7 +179,7 @@ namespace SydaTia.Game
                 return null;
             }
 
-            GameObject gameObject = UObject.Instantiate(go) as GameObject;
+            GameObject gameObject = UObject.Instantiate(go);
             m_currentTerrain = gameObject;
             return gameObject;
         }
@@ -212,7 +212,7 @@ namespace SydaTia.Game
                 return null;
             }
 
-            GameObject gameObject = UObject.Instantiate(go) as GameObject;
+            GameObject gameObject = UObject.Instantiate(go);
             loader.Recycle2Cache();
             m_currentTerrain = gameObject;
             return gameObject;
@@ -612,8 +612,7 @@ namespace SydaTia.Game
             // Landing zones are nested boxes around the target on X and Z. Within 0.7 × 1.2 gives
             // 2; within 1.9 × 3.3 gives 1.5 or 1.2; within 3.3 × 5.6 gives 1.2; anything else
             // gives 1.
-            Vector3 tempV3 = PlayerControl.S.m_targetArea.transform.position;
-            Vector3 tempMainV3 = tempV3 - m_Liam.transform.position;
+            Vector3 tempMainV3 = PlayerControl.S.m_targetArea.transform.position - m_Liam.transform.position;
             if (Mathf.Abs(tempMainV3.x) <= 3.3f)
             {
                 if (Mathf.Abs(tempMainV3.z) <= 5.6f)

@@ -76,7 +76,7 @@ namespace SydaTia.Game
 		{
 			for (int i = 0; i < m_LevelCombineTrs.Length; i++)
 			{
-				GameObject obj = GameObject.Instantiate(m_LevelItemPrefebs.gameObject) as GameObject;
+				GameObject obj = GameObject.Instantiate(m_LevelItemPrefebs.gameObject);
 				obj.transform.SetParent(m_LevelCombineTrs[i]);
 				obj.transform.position = m_LevelCombineTrs[i].position;
 				obj.transform.localScale = Vector3.one;

@@ -12,18 +12,14 @@ public class MySFinder : MonoBehaviour
         SpriteRenderer sr = this.GetComponent<SpriteRenderer>();
         if (sr != null)
         {
-            string ssname = sr.material.shader.name;
-            Shader su = Shader.Find(ssname);
-            sr.material.shader = su;
+            sr.material.shader = Shader.Find(sr.material.shader.name);
         }
         // A SpriteRenderer is also a Renderer, so on a sprite object this block runs a second time
         // on the same material.
         Renderer re = this.GetComponent<Renderer>();
         if (re != null)
         {
-            string refname = re.material.shader.name;
-            Shader refsu = Shader.Find(refname);
-            re.material.shader = refsu;
+            re.material.shader = Shader.Find(re.material.shader.name);
         }
     }
 

@@ -71,12 +71,10 @@ namespace SydaTia.Game
             // Integer division gives the group, e.g. id 23 → group 2.
             int groupid = m_levelinfo.m_Id / 10;
 
-            int starnumber = DataClassHandler<PlayerInfo>.data.GetAllStarsFromGroup(groupid);
             // Stars are shown out of 15 and gems out of 5, e.g. "7/15".
-            m_StarsNumberTxt.text = starnumber.ToString() + "/15";
+            m_StarsNumberTxt.text = DataClassHandler<PlayerInfo>.data.GetAllStarsFromGroup(groupid).ToString() + "/15";
 
-            int Diamondnumber = DataClassHandler<PlayerInfo>.data.GetGemCount();
-            m_DiamondNumberTxt.text = Diamondnumber.ToString() + "/5";
+            m_DiamondNumberTxt.text = DataClassHandler<PlayerInfo>.data.GetGemCount().ToString() + "/5";
 
             if (AdsMgr.S.GetAdInterface("Reward0").isAdReady)
             {

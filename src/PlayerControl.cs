@@ -53,8 +53,7 @@ namespace SydaTia.Game
             // The most recently woken instance becomes S, so only one terrain should exist at a
             // time.
             S = this;
-            UnityEngine.Object res1 = Resources.Load(m_liamPath, typeof(GameObject));
-            m_LiamPlayer = Instantiate(res1) as GameObject;
+            m_LiamPlayer = Instantiate(Resources.Load(m_liamPath, typeof(GameObject))) as GameObject;
             // Each terrain instance creates its own character from Resources and hands it to
             // LevelControl.
             LevelControl.S.m_LiamRoot = m_LiamPlayer;

@@ -358,9 +358,7 @@ namespace SydaTia.Game
 
             // Counts whole calendar days, so a play just before midnight and one just after differ
             // by 1.
-            int pass = (t2.Date - t1.Date).Days;
-
-            return pass;
+            return (t2.Date - t1.Date).Days;
 
         }
 

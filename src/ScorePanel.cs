@@ -182,16 +182,14 @@ namespace SydaTia.Game
 				m_MaskImg.gameObject.SetActive(false);
 				m_HIDEBtn.transform.Find("Image").GetComponent<Image>().sprite = FindSprite("Up");
 				IsHide = true;
-				GameingPanel gameingPanel = TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GameingPanel) as GameingPanel;
-				gameingPanel.gameObject.SetActive(false);
+				TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GameingPanel).gameObject.SetActive(false);
 				TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("HideScorePanel");
 			}
 			else
 			{
 				m_RealPanel.transform.DOMoveY(transform.parent.position.y, 0.2f);
 				m_MaskImg.gameObject.SetActive(true);
-				GameingPanel gameingPanel = TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GameingPanel) as GameingPanel;
-				gameingPanel.gameObject.SetActive(true);
+				TMonoSingleton<UIMgr>.S.FindPanel<UIID>(UIID.GameingPanel).gameObject.SetActive(true);
 				m_HIDEBtn.transform.Find("Image").GetComponent<Image>().sprite = FindSprite("Down");
                 TMonoSingleton<DataAnalysisMgr>.S.CustomEvent("ShowScorePanel");
                 IsHide = false;
@@ -438,7 +436,7 @@ namespace SydaTia.Game
 				m_RecordStars[index].gameObject.SetActive(true);
 				m_RecordStars[index].transform.DOScale(1, 0.3f).SetEase(Ease.InExpo);
 				TMonoSingleton<SoundControl>.S.PlayStar();
-			}, 0.5f + (float)(index / 2.0f));
+			}, 0.5f + index / 2.0f);
 		}
 
 		void ShownewRecord(bool IsNew)
@@ -644,9 +642,7 @@ namespace SydaTia.Game
 
 		void ShowWheelHint()
 		{
-            var isNonOrganisic = GameExtensions.IsAfNonOrganic();
-
-            m_WheelButton.gameObject.SetActive(isNonOrganisic);
+            m_WheelButton.gameObject.SetActive(GameExtensions.IsAfNonOrganic());
 
 			var chance = DataClassHandler<PlayerInfo>.data.wheelData.chance;
 			if (chance > 0)

@@ -270,8 +270,7 @@ namespace SydaTia.Game
         private void ShowWheelHint()
         {
             // The wheel button is shown only when IsAfNonOrganic reports true.
-            bool isShow = GameExtensions.IsAfNonOrganic();
-            m_WheelButton.gameObject.SetActive(isShow);
+            m_WheelButton.gameObject.SetActive(GameExtensions.IsAfNonOrganic());
             if (DataClassHandler<PlayerInfo>.data.wheelData.chance > 0)
             {
                 m_WheelChanceText.text = "×" + DataClassHandler<PlayerInfo>.data.wheelData.chance.ToString();
@@ -450,8 +449,7 @@ namespace SydaTia.Game
         {
             // The ID's tens digit minus 1 gives the page index. For example, 34 gives page 2,
             // "TRAVEL".
-            int level = id / 10 - 1;
-            return getLevelNamebyID(level);
+            return getLevelNamebyID(id / 10 - 1);
         }
 
 

@@ -76,9 +76,9 @@ namespace SydaTia.Game
         /// </summary>
         public void AddGiftChance()
         {
-            if (chance < 3)
+            if (chance < Define.MIN_WHEEL_CHANCE)
             {
-                chance = 3;
+                chance = Define.MIN_WHEEL_CHANCE;
                 SetDataDirty();
             }
         }

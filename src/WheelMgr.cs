@@ -36,11 +36,9 @@ namespace SydaTia.Game
         {
             // Clearing first lets this run again without listing a wheel twice.
             lstWheelIds.Clear();
-            TDWheel tdWheel = null;
             for (int i = 0; i < TDWheelTable.count; i++)
             {
-                tdWheel = TDWheelTable.dataList[i];
-                lstWheelIds.Add(tdWheel);
+                lstWheelIds.Add(TDWheelTable.dataList[i]);
             }
         }
 
@@ -116,7 +114,7 @@ namespace SydaTia.Game
                 // 最小值和最大值
                 if (i == 0)
                 {
-                    lst.Add((int)0);
+                    lst.Add(0);
                     lst.Add(sum + lstWheelIds[i].LstWheelWeights[level]);
                 }
                 else
