@@ -404,7 +404,7 @@ namespace SydaTia.Game
         /// <summary>
         /// Page index 0 to 5 maps to a title. Any other index gives an empty title.
         /// </summary>
-        private string getLevelNamebyID(int pageIndex)
+        private string GetLevelNameByPageIndex(int pageIndex)
         {
             string levelname = string.Empty;
             if (pageIndex == 0)
@@ -442,14 +442,14 @@ namespace SydaTia.Game
 
         private void ChangeTitleName()
         {
-            m_TitleText.text = getLevelNamebyID(m_CurrentSceneIndex);
+            m_TitleText.text = GetLevelNameByPageIndex(m_CurrentSceneIndex);
         }
 
         public string GetLevelNameById(int id)
         {
             // The ID's tens digit minus 1 gives the page index. For example, 34 gives page 2,
             // "TRAVEL".
-            return getLevelNamebyID(id / 10 - 1);
+            return GetLevelNameByPageIndex(id / 10 - 1);
         }
 
 
